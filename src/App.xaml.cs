@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace A8WpfConcertTickets
 {
-    public class App : Application
+    public partial class App : Application
     {
 
     }
