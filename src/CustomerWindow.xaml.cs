@@ -138,6 +138,8 @@ namespace A8WpfConcertTickets
 
             if (recordAlreadyExist)
             {
+                txtCustomerID.Text = Convert.ToString(match.ID);
+                txtPhoneNo.Text = Convert.ToString(match.PhoneNumber);
                 txtFirstName.Text = Convert.ToString(match.FirstName);
                 txtLastName.Text = Convert.ToString(match.LastName);
                 txtAddress.Text = Convert.ToString(match.Address);
@@ -175,7 +177,7 @@ namespace A8WpfConcertTickets
                 if (resultOK)
                 {
                     // For example, ID text 12 finds Mary's entry and the test below gives true; 99
-                    // returns default(Customer), whose ID 0 gives false.
+                    // returns default(Customer), whose null phone number gives false.
                     match = this.customers.Find(c => c.ID == customerIDValue);
                 }
                 else
@@ -184,8 +186,8 @@ namespace A8WpfConcertTickets
                     return false;
                 }
 
-                // An ID of 0 is how a miss is detected, so only positive IDs count as found.
-                if (match.ID > 0)
+                // Every entry has a phone number, so a null one is how a miss is detected.
+                if (match.PhoneNumber != null)
                     return true;
                 else
                 {

@@ -77,6 +77,7 @@ namespace A8WpfConcertTickets
                 //remove the line below for LocalDB connection
                 builder.UserInstance = true;
 
+                if (db != null) db.Dispose();
                 db = new System.Data.Linq.DataContext(builder.ConnectionString);
                 System.Data.Linq.Table<CustomerSale> table = db.GetTable<CustomerSale>();
                 return table;
@@ -113,10 +114,10 @@ namespace A8WpfConcertTickets
         private void calcAmount(int ticketNumber, decimal ticketPrice, 
             ref decimal sTotal, ref decimal taxValue, ref decimal mainTotal)
         {
-            // Display HST (decimal / 100)
-            txtHST.Text = Convert.ToString(0.13);
             sTotal = ticketNumber * ticketPrice;
             taxValue = sTotal * 0.13m;
+            // Display the HST amount (13% of the subtotal)
+            txtHST.Text = Convert.ToString(taxValue);
             mainTotal = sTotal + taxValue;
             refreshDataGrid();
         }
