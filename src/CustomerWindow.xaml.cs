@@ -86,7 +86,7 @@ namespace A8WpfConcertTickets
                     // 4 phone number; each cell's content is read as the TextBlock it shows.
                     DataGridCell cell0 = cellsPresenter.ItemContainerGenerator.ContainerFromIndex(0) as DataGridCell;
                     if (cell0 != null)
-                        txtCustomerID.Text = string.Format(((System.Windows.Controls.TextBlock)cell0.Content).Text);
+                        txtCustomerID.Text = ((System.Windows.Controls.TextBlock)cell0.Content).Text;
 
                     DataGridCell cell4 = cellsPresenter.ItemContainerGenerator.ContainerFromIndex(4) as DataGridCell;
                     if (cell4 != null)
@@ -139,10 +139,10 @@ namespace A8WpfConcertTickets
             if (recordAlreadyExist)
             {
                 txtCustomerID.Text = Convert.ToString(match.ID);
-                txtPhoneNo.Text = Convert.ToString(match.PhoneNumber);
-                txtFirstName.Text = Convert.ToString(match.FirstName);
-                txtLastName.Text = Convert.ToString(match.LastName);
-                txtAddress.Text = Convert.ToString(match.Address);
+                txtPhoneNo.Text = match.PhoneNumber;
+                txtFirstName.Text = match.FirstName;
+                txtLastName.Text = match.LastName;
+                txtAddress.Text = match.Address;
             }
             else
             {
@@ -231,7 +231,6 @@ namespace A8WpfConcertTickets
                 }
                  );
                 // clear the datagrid
-                // clear the datagrid
                 clearAndPopulate();
 
                 // on the status bar add the information message
@@ -263,7 +262,6 @@ namespace A8WpfConcertTickets
 
                 }
                  );
-                // clear the datagrid
                 // clear the datagrid
                 clearAndPopulate();
 

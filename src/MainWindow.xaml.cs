@@ -79,8 +79,7 @@ namespace A8WpfConcertTickets
 
                 if (db != null) db.Dispose();
                 db = new System.Data.Linq.DataContext(builder.ConnectionString);
-                System.Data.Linq.Table<CustomerSale> table = db.GetTable<CustomerSale>();
-                return table;
+                return db.GetTable<CustomerSale>();
 
             }
             catch (Exception ex)
@@ -303,7 +302,7 @@ namespace A8WpfConcertTickets
                                     "Confirm your choice",
                                     MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
 
-            e.Cancel = (dr == MessageBoxResult.No) ? true : false; ;
+            e.Cancel = (dr == MessageBoxResult.No);
         }
 
         #endregion
