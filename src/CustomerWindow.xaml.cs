@@ -133,10 +133,10 @@ namespace A8WpfConcertTickets
         private void btnFind_Click(object sender, RoutedEventArgs e)
         {
             // find the record
-            bool recordAlreadyExist = customerIfFound();
+            bool recordFound = customerIfFound();
 
 
-            if (recordAlreadyExist)
+            if (recordFound)
             {
                 txtCustomerID.Text = Convert.ToString(match.ID);
                 txtPhoneNo.Text = match.PhoneNumber;
